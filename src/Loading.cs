@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class Loading : MonoBehaviour {
+	public GUITexture BG,LoadText;
+	public static string leveltoLoad;
+	float buildTexPageWidth = 1280f;
+	float buildTexPageHeight = 800f;
+	// Use this for initialization
+	void Start () {
+		GuiTextureSizer(BG,1280f,800f);
+		GuiTextureSizer(LoadText,332f,27f);
+		Application.LoadLevel(leveltoLoad);
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+	 void GuiTextureSizer(GUITexture guitextureName , float textureWidth,float textureHeight)
+	{
+		guitextureName.pixelInset = new Rect(0f,0f,Screen.width * (textureWidth/buildTexPageWidth),Screen.height * (textureHeight/buildTexPageHeight));
+	}
+}

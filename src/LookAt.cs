@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class LookAt : MonoBehaviour {
+	
+
+	void Start () {
+	
+	}
+	
+	void Update () {
+	
+	}
+}
