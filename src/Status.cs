@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class Status : MonoBehaviour {
+	public int Health = 100;
+}
