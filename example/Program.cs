@@ -93,7 +93,7 @@ public static class Program
 		Engine.Frame(FrameSeconds, tap);
 	}
 
-	static GameObject Named(string name)
+	public static GameObject Named(string name)
 	{
 		return built.TryGetValue(name, out var gameObject) && gameObject ? gameObject : throw new ArgumentException("unknown name " + name);
 	}

@@ -201,6 +201,12 @@ public class GameManager : MonoBehaviour
 					ShowPauseScreen();
 				}
 			}
+			// A tap on the shown pause screen resumes. Else-if, so the same tap can't pause again.
+			else if(PauseScreen.activeInHierarchy&&PauseScreen.GetComponent<GUITexture>().GetScreenRect().Contains(Input.mousePosition))
+			{
+				HidePauseScreen();
+				ShowHud();
+			}
 			
 			
 			if(UpgradeFinal.GetScreenRect().Contains(Input.mousePosition)&&UpgradeFinal.gameObject.active)
@@ -283,14 +289,16 @@ public class GameManager : MonoBehaviour
 		}
 		LevelCompleted=true;
  
-		// Unlocks only from the highest unlocked level, and never beyond 11.
-		if(CurrentLevel==PlayerPrefs.GetInt("UnlockedLevels")&&CurrentLevel<11)
+		// Unlocks only from the highest unlocked level, and never beyond 11. Level1 is unlocked from the start.
+		int unlockedBefore=PlayerPrefs.GetInt("UnlockedLevels",1);
+		if(CurrentLevel==unlockedBefore&&CurrentLevel<11)
 		{
 			PlayerPrefs.SetInt("UnlockedLevels",CurrentLevel+1);
 
 		}
 		
-		if(PlayerPrefs.GetInt("UnlockedLevels")>CurrentLevel)
+		// A replay of a level passed before pays half.
+		if(unlockedBefore>CurrentLevel)
 		{
 			// Integer halving. With reward 4000 and bonus 75, this adds 2037.
 			PlayerPrefs.SetInt("TotalMoney",PlayerPrefs.GetInt("TotalMoney")+(LevelReward[CurrentLevel-1]+HeadshotBonus)/2);
