@@ -73,8 +73,8 @@ public static class Program
 				part.GetComponent<AS_BulletHiter>().OnHit(new RaycastHit { point = part.transform.position, collider = part.GetComponent<Collider>() }, null);
 				break;
 			case "kill":
+				Named("GameManager").GetComponent<GameManager>().HeadshotBonus += words.Length > 1 ? int.Parse(words[1]) : 0;
 				GameManager.TargetFinished++;
-				built["GameManager"].GetComponent<GameManager>().HeadshotBonus += words.Length > 1 ? int.Parse(words[1]) : 0;
 				break;
 			case "health":
 				Named(words[1]).GetComponent<Status>().Health = int.Parse(words[2]);
