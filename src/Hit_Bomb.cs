@@ -18,8 +18,8 @@ public class Hit_Bomb : AS_BulletHiter
 override public void OnHit(RaycastHit hit, AS_Bullet bullet)
     {
      
-     	// Without a Status on the root, there is no explosion, only sound and blood.
-     	if(RootObject.GetComponent<Status>())
+     	// Without a Status on the root, there is no explosion, only sound and blood. Once exploded, a hit only bleeds.
+     	if(RootObject.GetComponent<Status>()&&!Explosion.active)
 		{
 			Status thisStatus = RootObject.GetComponent<Status>();
 			
