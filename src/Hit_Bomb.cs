@@ -21,8 +21,6 @@ override public void OnHit(RaycastHit hit, AS_Bullet bullet)
      	// Without a Status on the root, there is no explosion, only sound and blood. Once exploded, a hit only bleeds.
      	if(RootObject.GetComponent<Status>()&&!Explosion.active)
 		{
-			Status thisStatus = RootObject.GetComponent<Status>();
-			
 			//Disable All models
 			foreach(Renderer renderer in RootObject.GetComponentsInChildren<Renderer>())
 			{
