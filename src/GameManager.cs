@@ -488,9 +488,9 @@ public class GameManager : MonoBehaviour
 	/// Scales a size laid out for 1280x800 to the screen. 510x110 on 1920x1080 gives 765x148.5. The
 	/// inset starts at 0,0, so the transform position is the lower-left corner.
 	/// </summary>
-	void GuiTextureSizer(GUITexture guitextureName, float textureWidth, float textureHeight)
+	void GuiTextureSizer(GUITexture guiTexture, float textureWidth, float textureHeight)
 	{
-		guitextureName.pixelInset = new Rect(0f, 0f, Screen.width * (textureWidth/buildTexPageWidth),Screen.height * (textureHeight/buildTexPageHeight));
+		guiTexture.pixelInset = new Rect(0f, 0f, Screen.width * (textureWidth/buildTexPageWidth),Screen.height * (textureHeight/buildTexPageHeight));
  
 	}
 }
