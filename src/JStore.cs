@@ -19,10 +19,10 @@ public class JStore : MonoBehaviour
     void Update()
     {
         if (Input.GetMouseButtonDown(0))
-            MovingControls(Input.mousePosition);
+            ButtonControls(Input.mousePosition);
             
     }
-    void MovingControls(Vector2 position)
+    void ButtonControls(Vector2 position)
 
     {
         if (btn1.GetScreenRect().Contains(position))
