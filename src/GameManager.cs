@@ -91,15 +91,15 @@ public class GameManager : MonoBehaviour
 		Bonus=GameObject.Find("RewardBonus").GetComponent<GUIText>();
 		TotalReward=GameObject.Find("TotalBonus").GetComponent<GUIText>();
 		
-		GuiTextureSizer(Task,1280,800);
+		GuiTextureSizer(Task,buildTexPageWidth,buildTexPageHeight);
 		GuiTextureSizer(StartGame,510,110);
 		GuiTextureSizer(TargetPic,332,353);
 		GuiTextureSizer(PauseBtn,50,50);
 		
 		// These two screens are not looked up by name, so they must be assigned in the Inspector.
-		GuiTextureSizer(LevelCompledScreen,1280,800);
+		GuiTextureSizer(LevelCompledScreen,buildTexPageWidth,buildTexPageHeight);
 		GuiTextureSizer(MCNext,510,108);
-		GuiTextureSizer(LevelFailedScreen,1280,800);
+		GuiTextureSizer(LevelFailedScreen,buildTexPageWidth,buildTexPageHeight);
 		GuiTextureSizer(MFRetry,510,108);
 		GuiTextureSizer(MGamesFinal,422,108);
 		GuiTextureSizer(HomeFinal,422,108);

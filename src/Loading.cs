@@ -7,7 +7,7 @@ public class Loading : MonoBehaviour {
 	float buildTexPageHeight = 800f;
 	// Use this for initialization
 	void Start () {
-		GuiTextureSizer(BG,1280f,800f);
+		GuiTextureSizer(BG,buildTexPageWidth,buildTexPageHeight);
 		GuiTextureSizer(LoadText,332f,27f);
 		Application.LoadLevel(leveltoLoad);
 	}

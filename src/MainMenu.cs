@@ -6,7 +6,7 @@ public class MainMenu : MonoBehaviour {
 	float buildTexPageHeight = 800f;
 	void Start () {
 		Screen.fullScreen = true;
-		GuiTextureSizer(MenuStrip,1280f,113f);
+		GuiTextureSizer(MenuStrip,buildTexPageWidth,113f);
 		GuiTextureSizer(Rate,320f,113f);
 		GuiTextureSizer(mGames,320f,113f);
 		GuiTextureSizer(Store,320f,113f);
